@@ -31,6 +31,7 @@ namespace System.Windows
 
 #pragma warning disable CS0067 // raised by the phone, which isn't here
     public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
+#pragma warning restore CS0067
 
     public static void LoadComponent(object component, Uri resourceLocator)
     {

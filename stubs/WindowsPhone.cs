@@ -59,6 +59,7 @@ namespace Microsoft.Phone.Shell
     public event EventHandler<DeactivatedEventArgs> Deactivated;
 
     public event EventHandler<ClosingEventArgs> Closing;
+#pragma warning restore CS0067
   }
 
   public enum IdleDetectionMode
