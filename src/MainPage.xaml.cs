@@ -29,8 +29,11 @@ namespace PhotoRotationDemo
       {
         BitmapImage bmp = new BitmapImage();
         //切换刚拿到的照片
-        Stream stream = PicRotationHelper.RotateStream(e.ChosenPhoto);
-        bmp.SetSource(stream);
+        using (Stream photo = e.ChosenPhoto)
+        using (Stream stream = PicRotationHelper.RotateStream(photo))
+        {
+          bmp.SetSource(stream);
+        }
         ChosedImage.Source = bmp;
       }
     }

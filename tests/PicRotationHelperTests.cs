@@ -32,14 +32,18 @@ namespace PhotoRotationDemo.Tests
       Assert.Equal(Photos.Red, Photos.ColourAt(upright, redX, redY));
     }
 
-    // Unturned and turned photos take different paths; the size given applies after the turn.
+    // Unturned and turned photos take different paths; the size given applies after the turn, and
+    // both hand back the stream at its start, where the page reads it from.
     [Theory]
     [InlineData(1)]
     [InlineData(6)]
     public void RotateStreamScalesToTheSizeGiven(int orientation)
     {
+      Stream rotated = PicRotationHelper.RotateStream(Photos.Jpeg(orientation), null, 20, 10);
+      Assert.Equal(0, rotated.Position);
+
       BitmapImage scaled = new BitmapImage();
-      scaled.SetSource(PicRotationHelper.RotateStream(Photos.Jpeg(orientation), null, 20, 10));
+      scaled.SetSource(rotated);
 
       Assert.Equal(20, scaled.PixelWidth);
       Assert.Equal(10, scaled.PixelHeight);

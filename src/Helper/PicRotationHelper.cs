@@ -103,6 +103,7 @@ namespace PhotoRotationDemo.Helper
                         sourceImage.SaveJpeg(saveStream, sourceImage.PixelWidth, sourceImage.PixelHeight, 0, 100);
                     }
 
+                    saveStream.Position = 0;
                     return saveStream;
                 }
 
@@ -152,6 +153,7 @@ namespace PhotoRotationDemo.Helper
             {
                 newImage.SaveJpeg(saveStream, newImage.PixelWidth, newImage.PixelHeight, 0, 100);
             }
+            saveStream.Position = 0;
             return saveStream;
         }
     }
